@@ -3,7 +3,6 @@ using AotPC.Utils;
 using AotPC.Logic;
 using Microsoft.Xna.Framework;
 using AotPC.Interfaces;
-using AotPC.Logic.Abilities;
 
 namespace AotPC.Buildings
 {

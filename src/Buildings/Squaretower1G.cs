@@ -1,11 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using AotPC.Graphics;
-using AotPC.Buildings.Towers;
 using AotPC.Weapons;
-using AotPC.Weapons.ProjectileStrategies;
-using AotPC.Animations;
-using AotPC.MapManagement;
 using AotPC.Utils.SaveLoad;
 
 namespace AotPC.Buildings

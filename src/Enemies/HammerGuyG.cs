@@ -1,4 +1,3 @@
-using AotPC.Effects.Animations;
 using Microsoft.Xna.Framework.Graphics;
 using AotPC.Enemies;
 using AotPC.Interfaces;

@@ -1,8 +1,5 @@
 using AotPC.ContentLibraries;
-using AotPC.Effects;
-using AotPC.Effects.Animations;
 using AotPC.Interfaces;
-using AotPC.Logic.Abilities;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

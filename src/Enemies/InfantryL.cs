@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using AotPC.Graphics;
 using AotPC.Buildings;
-using AotPC.MapManagement;
 using AotPC.Utils.SaveLoad;
 
 namespace AotPC.Enemies

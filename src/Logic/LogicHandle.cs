@@ -24,7 +24,7 @@ namespace AotPC.Logic
     public class LogicHandle
     {
         private EnemyAI enemyAi;
-        private TowerAI towerAi;
+        private AIs.TowerAI towerAi;
         private ProjectileManager projectileManager;
         private EnemySpawner spawner;
         private IAddRemoveEntity entityGraphics;
@@ -37,7 +37,7 @@ namespace AotPC.Logic
             this.entityGraphics = entityGraphics;
             projectileManager = new ProjectileManager(entityGraphics, map, locations);
             enemyAi = new EnemyAI(threatMap, locations, new LinkedList<IEnemyLogic>());
-            towerAi = new TowerAI(threatMap, locations);
+            towerAi = new AIs.TowerAI(threatMap, locations);
             towersOnMap = new LinkedList<Tower>();
         }
 
@@ -161,6 +161,11 @@ namespace AotPC.Logic
                 }
             }
             return new LinkedList<ISaveLogic>(towerAi.Towers);
+        }
+
+        public LinkedList<ISaveLogic> GetProjectiles()
+        {
+            return projectileManager.GetProjectiles();
         }
 
         public float[] getSpawnData()

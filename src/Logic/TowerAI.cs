@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using AotPC.Interfaces;
-using AotPC.Entities.Levels;
 using Microsoft.Xna.Framework;
-using AotPC.Physics;
 
 namespace AotPC.Logic
 {

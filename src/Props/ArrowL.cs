@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using AotPC.Interfaces;
 using AotPC.SoundManagement;
 using AotPC.Scenes;
-using AotPC.Payloads;
 
 namespace AotPC.Props
 {

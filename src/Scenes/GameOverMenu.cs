@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using AotPC.Scenes.Menus;
-using AotPC.Input;
 using AotPC.InputManagement;
 
 namespace AotPC.Scenes
@@ -59,7 +58,7 @@ namespace AotPC.Scenes
             {
                 // The check comes after base.Update so the scene is already updated when the
                 // prompt scene is added on top.
-                if (AotPC.Scenes.Menus.HighScoreMenu.HighScore.WasHighScore(GameplayScene.Points))
+                if (global::AotPC.Scenes.Menus.HighScoreMenu.HighScore.WasHighScore(GameplayScene.Points))
                 {
                     inputTextMenu = new InputTextMenu(Settings.Languages.GameLanguage.PromptHighScore);
                     inputTextMenu.Accepted += new EventHandler<EventArgs>(WriteNameToHighScore);
@@ -72,7 +71,7 @@ namespace AotPC.Scenes
         private void WriteNameToHighScore(object sender, EventArgs e)
         {
             // Runs only when the prompt was created and accepted, so inputTextMenu is set here.
-            AotPC.Scenes.Menus.HighScoreMenu.HighScore.UpdateHighScore(GameplayScene.Points, inputTextMenu.InputText);
+            global::AotPC.Scenes.Menus.HighScoreMenu.HighScore.UpdateHighScore(GameplayScene.Points, inputTextMenu.InputText);
         }
 
         /// <summary>

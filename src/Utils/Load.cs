@@ -1,6 +1,5 @@
 using System.IO.IsolatedStorage;
 using AotPC.Entities;
-using AotPC.Entities.Movables.Logic;
 using AotPC.Interfaces;
 using AotPC.Logic;
 using AotPC.Utils.SaveLoad;

@@ -1,7 +1,6 @@
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
 using AotPC.Entities;
-using AotPC.Entities.Movables.Logic;
 using AotPC.Interfaces;
 using AotPC.Logic;
 using AotPC.Utils.SaveLoad;

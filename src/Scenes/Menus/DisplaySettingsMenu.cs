@@ -1,16 +1,8 @@
 using AotPC.Entities;
-using AotPC.Entities.Cameras;
-using AotPC.Entities.Levels;
-using AotPC.Scenes.Dialogs;
 using AotPC.Utils;
-using InputMap;
-using AotPC.Scenes.HUDs;
 using AotPC.Settings;
-using AotPC.Scenes.PlayerChoice;
-using AotPC.Scenes.LevelSelection;
 using AotPC.Settings.Languages;
 using Microsoft.Xna.Framework;
-using AotPC.Scenes.Battle;
 using Microsoft.Xna.Framework.Graphics;
 namespace AotPC.Scenes.Menus {
 	class DisplaySettingsMenu : MenuScene {

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Microsoft.Xna.Framework;
 using AotPC.Buildings;
-using AotPC.MapManagement;
 using AotPC.Settings.Languages;
 using AotPC.Graphics;
 using AotPC.Utils.SaveLoad;
@@ -94,6 +93,7 @@ namespace AotPC.Scenes.Menus
                 try
                 {
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.SurrogateSelector = SaveSurrogate.Selector();
                     saveDataFromFile = (GameData)bf.Deserialize(saveFile);
                 }
                 catch (SerializationException ex)

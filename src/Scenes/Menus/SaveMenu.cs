@@ -65,6 +65,7 @@ namespace AotPC.Scenes.Menus
             // partial file.
             FileStream fileStream = new FileStream(saveFolder + "/" + saveFileName, FileMode.Create);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.SurrogateSelector = SaveSurrogate.Selector();
 
             try
             {

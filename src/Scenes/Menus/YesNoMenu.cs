@@ -1,8 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
-using AotPC.Input;
 using AotPC.InputManagement;
-using AotPC.GeneralGameLogic;
 
 namespace AotPC.Scenes.Menus
 {

@@ -1,0 +1,9 @@
+namespace AotPC.Interfaces
+{
+    /// <summary>
+    /// Marks weapon graphics.
+    /// </summary>
+    public interface IWeaponG
+    {
+    }
+}
