@@ -78,7 +78,7 @@ namespace AotPC.Scenes
                     // Opacity stays 1 for the first two thirds of fadeTime, then falls linearly.
                     // With fadeTime 3 it is 1 at 2 s, 0.5 at 2.5 s and 0 at 3 s.
                     if(errorDrawTime > fadeTime*2f/3f){
-                        alpha = -2f/fadeTime * errorDrawTime + 2f; // Calculates opacity from fade equation
+                        alpha = -3f/fadeTime * errorDrawTime + 3f; // Calculates opacity from fade equation
                     }
                     sceneManager.SpriteBatch.DrawString(sceneManager.Fonts["menufont_14"], ErrorMessage, ErrorMessagePosition, Color.Purple*alpha); // Draws string with opacity alpha
                 } else{

@@ -223,7 +223,7 @@ namespace AotPC.Scenes
             MouseState mouse = input.CurrentMouseState;
             if (input.PreviousMouseState.LeftButton == ButtonState.Pressed && mouse.LeftButton == ButtonState.Released)
             {
-                HudElement clicked = showBuildHud ? buildHud.HudElements.Find(e => e.Bounds.Contains(mouse.X, mouse.Y)) : null;
+                HudElement clicked = showBuildHud ? buildHud.HudElements.FindLast(e => e.Bounds.Contains(mouse.X, mouse.Y)) : null;
                 if (clicked != null)
                 {
                     if (clicked.Tower != null)
