@@ -78,7 +78,7 @@ namespace AotPC.InputManagement.InputProfiles
         public override void HandleInput(GameTime gameTime, InputState input, Terrain map)
         {
             // 塔が生きている場合は射撃を可能にする。
-            if (tower != null)
+            if (tower != null && tower.BuildingLogic.isAlive())
             {
                 // 発射方向
                 Vector3 direction;
