@@ -162,6 +162,7 @@ namespace AotPC.Scenes
                 return;
             }
 
+            bool wasBuildMode = buildMode;
             if (buildMode)
             {
                 HandleBuildInput(input);
@@ -170,7 +171,12 @@ namespace AotPC.Scenes
             {
                 HandleTowerInput(input);
             }
-            InputProfileManager.CurrentProfile.HandleInput(gameTime, input, terrain);
+            // The frame that leaves build mode still holds the build mode's mouse, which would
+            // turn the tower camera.
+            if (buildMode == wasBuildMode)
+            {
+                InputProfileManager.CurrentProfile.HandleInput(gameTime, input, terrain);
+            }
         }
 
         private void HandleTowerInput(InputState input)
