@@ -72,6 +72,7 @@ namespace AotPC.Scenes
         {
             // Runs only when the prompt was created and accepted, so inputTextMenu is set here.
             global::AotPC.Scenes.Menus.HighScoreMenu.HighScore.UpdateHighScore(GameplayScene.Points, inputTextMenu.InputText);
+            global::AotPC.Scenes.Menus.HighScoreMenu.SaveHighScoreData();
         }
 
         /// <summary>

@@ -183,6 +183,16 @@ namespace AotPC.Scenes.Menus
         }
 
         /// <summary>
+        /// Writes the table to the file that CheckForHighScoreData reads.
+        /// </summary>
+        public static void SaveHighScoreData()
+        {
+            Directory.CreateDirectory("HighScores");
+            using (FileStream fs = new FileStream("HighScores/HighScore.hsc", FileMode.Create))
+                new BinaryFormatter().Serialize(fs, highScore);
+        }
+
+        /// <summary>
         /// Only lets the high score file bring in the game's own types and simple data types.
         /// </summary>
         private sealed class HighScoreBinder : SerializationBinder

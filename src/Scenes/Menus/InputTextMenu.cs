@@ -168,7 +168,6 @@ namespace AotPC.Scenes.Menus
                         MenuEntries[i].Color = Color.Gray;
                         MenuEntries[i].FadeColor = Color.Gray;
                         MenuEntries[i].Update(this, false, gameTime);
-                        this.SelectedEntry = -1;
                         continue;
                     }
                 }
