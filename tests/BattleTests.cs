@@ -134,22 +134,32 @@ namespace AotPC.Tests
         public void EnemyWalksToTowerAndHitsItUntilTheTowerAIKillsIt()
         {
             GameplayScene scene = Start();
-            game.Run(() =>
+            int difficulty = GameConstants.Difficulty;
+            // On Hard a lone HammerGuy lives long enough under the tower's arrows to walk the three tiles up to it.
+            GameConstants.Difficulty = 2;
+            try
             {
-                LogicHandle logic = scene.LogicHandle;
-                Point centre = CoordinatesConverter.WorldToMatrix(Vector2.Zero);
-                Tower tower = new Squaretower1(scene.LogicMap[centre.X + 3, centre.Y].PositionOfCenter, null);
-                Assert.True(logic.AddTowerToMap(tower));
-                EnemyL enemy = new HammerGuyL("HammerGuy", scene.LogicMap[centre.X + 4, centre.Y].PositionOfCenter, Vector2.Zero);
-                AddEnemy(logic, enemy);
-                // One that leaves the map is gone without a point.
-                AddEnemy(logic, new HammerGuyL("HammerGuy", new Vector2(GameConstants.MapSize, 0), Vector2.Zero));
-                Run(logic, () => !enemy.isAlive());
-                Assert.Equal(1, GameplayScene.Points);
-                // A tower that was hit falls to what is left of its full health.
-                tower.BuildingLogic.takeDamage(GameConstants.baseHealthTowers[GameConstants.Difficulty] - 1);
-                Assert.False(tower.BuildingLogic.isAlive());
-            });
+                game.Run(() =>
+                {
+                    LogicHandle logic = scene.LogicHandle;
+                    Point centre = CoordinatesConverter.WorldToMatrix(Vector2.Zero);
+                    Tower tower = new Squaretower1(scene.LogicMap[centre.X + 3, centre.Y].PositionOfCenter, null);
+                    Assert.True(logic.AddTowerToMap(tower));
+                    EnemyL enemy = new HammerGuyL("HammerGuy", scene.LogicMap[centre.X + 6, centre.Y].PositionOfCenter, Vector2.Zero);
+                    AddEnemy(logic, enemy);
+                    // One that leaves the map is gone without a point.
+                    AddEnemy(logic, new HammerGuyL("HammerGuy", new Vector2(GameConstants.MapSize, 0), Vector2.Zero));
+                    Run(logic, () => !enemy.isAlive());
+                    Assert.Equal(1, GameplayScene.Points);
+                    // A tower that was hit falls to what is left of its full health.
+                    tower.BuildingLogic.takeDamage(GameConstants.baseHealthTowers[GameConstants.Difficulty] - 1);
+                    Assert.False(tower.BuildingLogic.isAlive());
+                });
+            }
+            finally
+            {
+                GameConstants.Difficulty = difficulty;
+            }
             End();
         }
 

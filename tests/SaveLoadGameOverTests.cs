@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -119,7 +120,15 @@ namespace AotPC.Tests
             {
                 Assert.NotNull(game.Top<GameOverMenu>());
                 game.Run(() => Press<InputTextMenu>(Keys.Enter)); // blank name: inert
-                typeof(InputTextMenu).GetField("inputText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prompt, "Ann");
+                // Typed as a player does: the menu reads MonoGame's own list of held keys as well.
+                List<Keys> held = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (Keys[] keys in new[] { new[] { Keys.LeftShift, Keys.A }, new[] { Keys.N }, new[] { Keys.N } })
+                    game.Run(() =>
+                    {
+                        held.AddRange(keys);
+                        prompt.HandleInput(GameFixture.Time(0.016), GameFixture.Input(keys, new Keys[0]));
+                        held.Clear();
+                    });
                 game.Frames(1);
                 game.Run(() => Press<InputTextMenu>(Keys.Enter));
                 game.Run(() => HighScoreMenu.CheckForHighScoreData());
