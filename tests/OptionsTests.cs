@@ -9,6 +9,7 @@ using Microsoft.Xna.Framework.Media;
 using AotPC.Enemies;
 using AotPC.Scenes;
 using AotPC.Scenes.Menus;
+using AotPC.Settings.Languages;
 using AotPC.SoundManagement;
 using Xunit;
 using static AotPC.Tests.BuildModeTests;
@@ -61,6 +62,27 @@ namespace AotPC.Tests
             Assert.Contains("Asetukset|Kieli: Suomi|Vaikeustaso: Normaali", seen[1]);
             Assert.Contains("Main menu|New game", seen[2]);
             Assert.Contains("Options|Language: English|Difficulty: Normal", seen[2]);
+        }
+
+        [Fact]
+        public void LanguageStartsFromFinnishOrFinlandSwedishSystemCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+            MethodInfo check = typeof(OptionsMenu).GetMethod("CheckCurrentCulture", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                // A system's culture is its own object, not the one GetCultureInfo caches.
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("fi-FI");
+                Assert.Equal((int)Languagesenum.Suomi, check.Invoke(null, null));
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("sv-FI");
+                Assert.Equal((int)Languagesenum.Svenska, check.Invoke(null, null));
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("fi");
+                Assert.Equal((int)Languagesenum.Engslish, check.Invoke(null, null));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+            }
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using AotPC.Buildings;
+using AotPC.Interfaces;
 using AotPC.Logic;
 using AotPC.Scenes;
 using AotPC.Scenes.Menus;
@@ -109,6 +110,39 @@ namespace AotPC.Tests
             Assert.IsType<MainMenu>(game.Game.SceneManager.GetScenes().Last());
         }
 
+        [System.Serializable]
+        private class Stranger : ISaveLogic
+        {
+            public string Type() { return "Stranger"; }
+        }
+
+        [Fact]
+        public void LoadRefusesSaveHoldingTypesFromOutsideTheGame()
+        {
+            Directory.CreateDirectory("Saves");
+            GameData data = new GameData { HeightMap = GameConstants.HeightMap1, SpawnData = new float[3], Enemies = new LinkedList<ISaveLogic>(new[] { new Stranger() }) };
+            using (FileStream file = new FileStream("Saves/Save1.sav", FileMode.Create))
+            {
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.SurrogateSelector = SaveSurrogate.Selector();
+                formatter.Serialize(file, data);
+            }
+            try
+            {
+                MainMenu main = game.Top<MainMenu>();
+                game.Run(() => { main.SelectedEntry = 1; BuildModeTests.Press(main, Keys.Enter); });
+                game.Frames(2);
+                Assert.Throws<FileLoadException>(() => game.Run(() => Press<LoadMenu>(Keys.Enter)));
+                Assert.Null(game.Top<GameplayScene>());
+            }
+            finally
+            {
+                Directory.Delete("Saves", true);
+                game.Run(() => Press<LoadMenu>(Keys.Escape));
+                game.Frames(40);
+            }
+        }
+
         [Fact]
         public void FallenMainTowerLeadsToGameOverAndSavedHighScore()
         {
@@ -156,6 +190,7 @@ namespace AotPC.Tests
             Assert.False(table.WasHighScore(1));
             Assert.True(table.WasHighScore(2));
             table.UpdateHighScore(5, "new");
+            table.UpdateHighScore(2, "low"); // below the fifth: the table stays
             Assert.Equal(new[] { "k9", "k7", "k5", "new", "k3" }, Enumerable.Range(0, 5).Select(table.Name));
             Assert.Equal(new[] { 9, 7, 5, 5, 3 }, Enumerable.Range(0, 5).Select(table.Kill));
         }

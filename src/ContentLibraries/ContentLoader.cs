@@ -197,6 +197,8 @@ namespace AotPC.ContentLibraries
                 ModelLibrary.EmptyLibrary();
             if (TextureLibrary != null)
                 TextureLibrary.EmptyLibrary();
+            if (ImageLibrary != null)
+                ImageLibrary.EmptyLibrary();
             if (SfxLibrary != null)
                 SfxLibrary.EmptyLibrary();
             if (SoundTrackLibrary != null)

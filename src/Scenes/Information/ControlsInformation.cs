@@ -126,7 +126,7 @@ namespace AotPC.Scenes.Information
         #region Handle Input
         public override void ChangeLanguage()
         {
-            MenuTitle = GameLanguage.Tower + " " + GameLanguage.Controls;
+            MenuTitle = (activeControlsEntries == buildControlsEntries ? GameLanguage.Build : GameLanguage.Tower) + " " + GameLanguage.Controls;
             nextEntry.Text = GameLanguage.Next;
             previousEntry.Text = GameLanguage.Previous;
             backEntry.Text = GameLanguage.Back;

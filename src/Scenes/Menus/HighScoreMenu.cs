@@ -114,7 +114,7 @@ namespace AotPC.Scenes.Menus
                                  t.GetWidth(this) / 2;
                     // While opening, entries slide in from the left; while closing, they slide out
                     // to the right, twice as far.
-                    if (SceneState == SceneState.Active)
+                    if (SceneState == SceneState.TransitionOn)
                         tableLocation.X -= transitionOffset * 256;
                     else
                         tableLocation.X += transitionOffset * 512;
@@ -193,9 +193,10 @@ namespace AotPC.Scenes.Menus
         }
 
         /// <summary>
-        /// Only lets the high score file bring in the game's own types and simple data types.
+        /// Only lets the high score file and the save game bring in the game's own types and simple
+        /// data types.
         /// </summary>
-        private sealed class HighScoreBinder : SerializationBinder
+        internal sealed class HighScoreBinder : SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
@@ -213,9 +214,9 @@ namespace AotPC.Scenes.Menus
                     return IsAllowed(type.GetElementType());
                 if (type.IsGenericType)
                 {
-                    // List<T> is the only generic type allowed, and only with allowed type
-                    // arguments.
-                    if (type.GetGenericTypeDefinition() != typeof(List<>))
+                    // List<T> and LinkedList<T> are the only generic types allowed, and only with
+                    // allowed type arguments.
+                    if (type.GetGenericTypeDefinition() != typeof(List<>) && type.GetGenericTypeDefinition() != typeof(LinkedList<>))
                         return false;
                     foreach (Type argument in type.GetGenericArguments())
                         if (!IsAllowed(argument))
@@ -223,6 +224,7 @@ namespace AotPC.Scenes.Menus
                     return true;
                 }
                 return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime)
+                       || type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Random)
                        || type.Assembly == typeof(HighScore).Assembly;
             }
         }

@@ -94,6 +94,7 @@ namespace AotPC.Scenes.Menus
                 {
                     BinaryFormatter bf = new BinaryFormatter();
                     bf.SurrogateSelector = SaveSurrogate.Selector();
+                    bf.Binder = new HighScoreMenu.HighScoreBinder();
                     saveDataFromFile = (GameData)bf.Deserialize(saveFile);
                 }
                 catch (SerializationException ex)

@@ -38,11 +38,11 @@ namespace AotPC.Scenes.Menus
         {
             // Only fi-FI and sv-FI are recognised. Any other culture, including fi or sv without a
             // region, falls through to English.
-            if (Thread.CurrentThread.CurrentUICulture == CultureInfo.GetCultureInfo("fi-FI"))
+            if (Thread.CurrentThread.CurrentUICulture.Equals(CultureInfo.GetCultureInfo("fi-FI")))
             {
                 return (int) Languagesenum.Suomi;
             }
-            if (Thread.CurrentThread.CurrentUICulture == CultureInfo.GetCultureInfo("sv-FI"))
+            if (Thread.CurrentThread.CurrentUICulture.Equals(CultureInfo.GetCultureInfo("sv-FI")))
             {
                 return (int) Languagesenum.Svenska;
             }

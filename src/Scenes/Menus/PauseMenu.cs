@@ -54,6 +54,7 @@ namespace AotPC.Scenes.Menus
 
         public override void ChangeLanguage()
         {
+            MenuTitle = GameLanguage.Pause;
             resumeEntry.Text = GameLanguage.Resume;
             saveEntry.Text = GameLanguage.Save;
             loadEntry.Text = GameLanguage.Load;

@@ -50,6 +50,7 @@ namespace AotPC.Settings.Languages
         public static string NotBuildable { get { return ResourceManager.GetString("NotBuildable"); } }
         public static string Options { get { return ResourceManager.GetString("Options"); } }
         public static string OverwriteConfirm { get { return ResourceManager.GetString("OverwriteConfirm"); } }
+        public static string Pause { get { return ResourceManager.GetString("Pause"); } }
         public static string Points { get { return ResourceManager.GetString("Points"); } }
         public static string Previous { get { return ResourceManager.GetString("Previous"); } }
         public static string PromptHighScore { get { return ResourceManager.GetString("PromptHighScore"); } }

@@ -107,7 +107,9 @@ namespace AotPC.Utils.SaveLoad
             // This inserts from the bottom. It walks from the fourth slot upward, shifting lower
             // scores down one place; the fifth entry falls off. When i reaches -1, the new score
             // takes the top. With kills [9,7,5,3,1] and score 6, 5 and 3 move down, 1 is dropped,
-            // and the result is [9,7,6,5,3].
+            // and the result is [9,7,6,5,3]. A score that does not beat the fifth changes nothing.
+            if (!WasHighScore(score))
+                return;
             for (int i = size - 2; i >= -1; i--)
             {
                 // An equal score is not shifted, so a new entry goes below existing entries with
