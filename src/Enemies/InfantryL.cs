@@ -22,7 +22,7 @@ namespace AotPC.Enemies
 
         public virtual int calculateDamage(int max)
         {
-            return damage.Next(1, max);
+            return damage.Next(1, max + 1);
         }
 
 

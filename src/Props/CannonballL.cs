@@ -45,9 +45,9 @@ namespace AotPC.Props
                     startVelocity.X * t,
                     startVelocity.Y * t - 0.5f * GameConstants.gravity * t * t,
                     startVelocity.Z * t);
-            // This is the direction of travel after gravity acts over this step. Only the
-            // normalised direction is kept.
-            NormalizedDirection = startVelocity - new Vector3(0, GameConstants.gravity * time, 0);
+            // This is the direction of travel after gravity has acted for the flight time up to
+            // the end of this step. Only the normalised direction is kept.
+            NormalizedDirection = startVelocity - new Vector3(0, GameConstants.gravity * (t + time), 0);
 
             // Falling to or below the ground triggers the bisection in Hit, which pulls the
             // position back onto the surface.

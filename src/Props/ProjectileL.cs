@@ -165,7 +165,7 @@ namespace AotPC.Props
         /// <param name="gameTime"></param>
         public void Update(Microsoft.Xna.Framework.GameTime gameTime)
         {
-            if (existence)
+            if (exists())
                 UpdatePosition((float)gameTime.ElapsedGameTime.TotalSeconds);
         }
     }

@@ -44,7 +44,7 @@ namespace AotPC.Graphics.Props
             cloudDirections = new float[15];
             cloudRotations = new float[15];
 
-            for (int i = 0; i < 13; i++)
+            for (int i = 0; i < cloudDirections.Length; i++)
                 cloudDirections[i] = (float)(2 * Math.PI * random.NextDouble());
         }
 
