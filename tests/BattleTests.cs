@@ -1,16 +1,20 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using AotPC.Buildings;
 using AotPC.Enemies;
+using AotPC.Graphics.Cameras;
 using AotPC.InputManagement;
 using AotPC.Interfaces;
 using AotPC.Logic;
 using AotPC.Props;
 using AotPC.Scenes;
 using AotPC.Scenes.Menus;
+using AotPC.SoundManagement;
 using AotPC.Utils;
 using AotPC.Utils.SaveLoad;
 using Xunit;
@@ -160,6 +164,44 @@ namespace AotPC.Tests
             {
                 GameConstants.Difficulty = difficulty;
             }
+            End();
+        }
+
+        [Fact]
+        public void EnemyOnEvenThreatTakesTheTileItHeadsForInAllEightDirections()
+        {
+            float[,] heights = new float[32, 32];
+            for (int x = 0; x < 32; x++)
+                for (int y = 0; y < 32; y++)
+                    heights[x, y] = 1f;
+            MapTile tile = GameFixture.LogicMapOf(heights)[3, 3];
+            for (int k = 0; k < 8; k++)
+            {
+                Vector2 heading = new Vector2((float)System.Math.Cos(k * MathHelper.PiOver4), (float)System.Math.Sin(k * MathHelper.PiOver4));
+                Vector2 step = Vector2.Normalize(tile.getHighestThreatNeighbour(heading).PositionOfCenter - tile.PositionOfCenter);
+                Assert.True(Vector2.Distance(heading, step) < 0.01f, heading + " went " + step);
+            }
+        }
+
+        [Fact]
+        public void PositionalSoundPansToTheSideItComesFrom()
+        {
+            GameplayScene scene = Start();
+            game.Run(() =>
+            {
+                Camera camera = InputProfileManager.CurrentProfile.Camera;
+                camera.Yaw = MathHelper.PiOver2;
+                camera.UpdateCamera();
+                Vector3 right = Matrix.Invert(camera.ViewMatrix).Right;
+                Vector2 at = new Vector2(camera.Position.X, camera.Position.Z);
+                Vector2 side = 30 * Vector2.Normalize(new Vector2(right.X, right.Z));
+                FieldInfo played = typeof(SoundManager).GetField("soundInstance", BindingFlags.NonPublic | BindingFlags.Static);
+                SoundEffect sound = GameplayScene.sfxLibrary.GetSounds("Arrow")[0];
+                SoundManager.Play3DSoundEffect(sound, at + side, GameConstants.MapSize);
+                Assert.True(((SoundEffectInstance)played.GetValue(null)).Pan > 0.5f);
+                SoundManager.Play3DSoundEffect(sound, at - side, GameConstants.MapSize);
+                Assert.True(((SoundEffectInstance)played.GetValue(null)).Pan < -0.5f);
+            });
             End();
         }
 

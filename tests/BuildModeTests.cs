@@ -85,5 +85,19 @@ namespace AotPC.Tests
                 Leave(game);
             }
         }
+
+        [Fact]
+        public void TileIsBuildableOnlyWhereItsOwnGroundIsHigh()
+        {
+            // The western half is low but walkable, the eastern half high; the logic map is 8 x 8.
+            float[,] heights = new float[32, 32];
+            for (int x = 0; x < 32; x++)
+                for (int y = 0; y < 32; y++)
+                    heights[x, y] = x < 16 ? 0.5f : 2f;
+            MapTile[,] map = GameFixture.LogicMapOf(heights);
+            for (int i = 0; i < 8; i++)
+                for (int j = 1; j < 7; j++)
+                    Assert.Equal(i >= 4, map[i, j].Buildable);
+        }
     }
 }

@@ -4,7 +4,9 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using AotPC.InputManagement;
+using AotPC.Logic;
 using AotPC.Scenes;
+using AotPC.TerrainGeneration;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -84,6 +86,27 @@ namespace AotPC.Tests
             input.CurrentKeyboardState = new Microsoft.Xna.Framework.Input.KeyboardState(now);
             input.PreviousKeyboardState = new Microsoft.Xna.Framework.Input.KeyboardState(before);
             return input;
+        }
+
+        /// <summary>
+        /// The logic map that the game makes of a terrain with these heights (square, its side a
+        /// multiple of 4); the game's map sizes are put back afterwards.
+        /// </summary>
+        public static MapTile[,] LogicMapOf(float[,] heights)
+        {
+            int mapSize = GameConstants.MapSize, logicMapSize = GameConstants.LogicMapSize;
+            double boundary = GameConstants.NoMansBoundary;
+            GameConstants.MapSize = heights.GetLength(0);
+            try
+            {
+                return LogicMapGenerator.GenerateLogicalMap(new Terrain(null, null, heights, null, null, null));
+            }
+            finally
+            {
+                GameConstants.MapSize = mapSize;
+                GameConstants.LogicMapSize = logicMapSize;
+                GameConstants.NoMansBoundary = boundary;
+            }
         }
 
         public static GameTime Time(double seconds)

@@ -127,12 +127,12 @@ namespace AotPC.Logic
         {
             // Direction indices run 0 to 7 around the tile, and each one pairs with the index four
             // away on the neighbour it points to.
-            for (int currentX = 0; currentX < mapWidth; currentX++)
+            for (int currentX = 0; currentX < mapHeight; currentX++)
             {
-                for (int currentY = 0; currentY < mapHeight; currentY++)
+                for (int currentY = 0; currentY < mapWidth; currentY++)
                 {
                     //Check which other tiles are next to this quadrant and whether they are passable.
-                    if (currentY < mapHeight - 1)
+                    if (currentY < mapWidth - 1)
                     {
                         logicMap[currentX, currentY].SetMapTile(0, logicMap[currentX, currentY + 1]);
                     }
@@ -159,17 +159,17 @@ namespace AotPC.Logic
                         logicMap[currentX, currentY].SetMapTile(4, logicMap[currentX, currentY - 1]);
                     }
 
-                    if (currentX < mapWidth - 1 && currentY > 0)
+                    if (currentX < mapHeight - 1 && currentY > 0)
                     {
                         logicMap[currentX, currentY].SetMapTile(5, logicMap[currentX + 1, currentY - 1]);
                     }
 
-                    if (currentX < mapWidth - 1)
+                    if (currentX < mapHeight - 1)
                     {
                         logicMap[currentX, currentY].SetMapTile(6, logicMap[currentX + 1, currentY]);
                     }
 
-                    if (currentY < mapHeight - 1 && currentX < mapWidth - 1)
+                    if (currentY < mapWidth - 1 && currentX < mapHeight - 1)
                     {
                         logicMap[currentX, currentY].SetMapTile(7, logicMap[currentX + 1, currentY + 1]);
                     }
@@ -223,10 +223,10 @@ namespace AotPC.Logic
             Point matrixPosition = new Point((int)Math.Round(worldCoordinate.X), (int)Math.Round(worldCoordinate.Y));
 
             //Take row translation from matrix into account
-            matrixPosition.X = checkBoundary((matrixPosition.X + mapHeight / 2), mapWidth);
+            matrixPosition.X = checkBoundary((matrixPosition.X + mapHeight / 2), mapHeight);
             // World Y increases opposite to the matrix index, which is why it is negated after the
             // offset.
-            matrixPosition.Y = checkBoundary((-(matrixPosition.Y - (mapWidth / 2))), mapHeight);
+            matrixPosition.Y = checkBoundary((-(matrixPosition.Y - (mapWidth / 2))), mapWidth);
 
             return matrixPosition;
         }
@@ -293,16 +293,16 @@ namespace AotPC.Logic
             int quadrantX = towerPosition.X;
             int quadrantY = towerPosition.Y;
 
-            //Starting positions of checking squares
-            int startX = threatMatrix.GetLength(0) / 2 + 1;
-            int startY = threatMatrix.GetLength(1) / 2 + 1;
+            //Starting positions of checking squares: the centre cell, which lies on the tower's tile
+            int startX = threatMatrix.GetLength(0) / 2;
+            int startY = threatMatrix.GetLength(1) / 2;
             int xIndex = startX;
             int yIndex = startY;
 
-            //Changes orginally happen in each direction
-            for (; xIndex > 0 && xIndex < startX * 2 - 2; xIndex += directionX)
+            //Changes orginally happen in each direction, as far as the matrix and the map reach
+            for (; xIndex > 0 && xIndex < threatMatrix.GetLength(0) - 1 && quadrantX >= 0 && quadrantX < mapHeight; xIndex += directionX)
             {
-                for (; yIndex > 0 && yIndex < startY * 2 - 2; yIndex += directionY)
+                for (; yIndex > 0 && yIndex < threatMatrix.GetLength(1) - 1 && quadrantY >= 0 && quadrantY < mapWidth; yIndex += directionY)
                 {
                     // Threat spreads only outward from cells already marked as added, and only
                     // across tile links marked accessible, so blocked terrain stops the spread.
@@ -355,29 +355,30 @@ namespace AotPC.Logic
             Point pointInMap = getPositionInMatrix(currentPosition);
 
             //If enemy is out of bounds it will turn around
-            if (pointInMap.X <= 0 || pointInMap.X >= mapWidth - 1 || pointInMap.Y <= 0 || pointInMap.Y >= mapHeight - 1)
+            if (pointInMap.X <= 0 || pointInMap.X >= mapHeight - 1 || pointInMap.Y <= 0 || pointInMap.Y >= mapWidth - 1)
             {
                 currentDirection = -currentDirection;
             }
 
             int lowestCostIndex = -1;
 
-            //Determine movement in 8 quadrants
+            //Determine movement in 8 quadrants: the link index of ConnectTiles in the heading's
+            //direction, where world +X is matrix x + 1 and world +Y is matrix y - 1
             if (currentDirection.Y >= Math.Sin(MathHelper.ToRadians(360f / 16 + 360f / 8)))
             {
-                lowestCostIndex = 2;
+                lowestCostIndex = 4;
             }
             else if (currentDirection.Y <= -Math.Sin(MathHelper.ToRadians(360f / 16 + 360f / 8)))
             {
-                lowestCostIndex = 6;
+                lowestCostIndex = 0;
             }
             else if (currentDirection.X >= Math.Cos(MathHelper.ToRadians(360f / 16)))
             {
-                lowestCostIndex = 0;
+                lowestCostIndex = 6;
             }
             else if (currentDirection.X <= -Math.Cos(MathHelper.ToRadians(360f / 16)))
             {
-                lowestCostIndex = 4;
+                lowestCostIndex = 2;
             }
             else
             {
@@ -385,7 +386,7 @@ namespace AotPC.Logic
                 {
                     if (currentDirection.Y > 0)
                     {
-                        lowestCostIndex = 1;
+                        lowestCostIndex = 5;
                     }
                     else
                     {
@@ -400,7 +401,7 @@ namespace AotPC.Logic
                     }
                     else
                     {
-                        lowestCostIndex = 5;
+                        lowestCostIndex = 1;
                     }
                 }
             }
@@ -435,22 +436,22 @@ namespace AotPC.Logic
         {
             //Add tower's square threat value
             logicMap[towerPosition.X, towerPosition.Y].changeThreat(threatMatrix[threatMatrix.GetLength(0) / 2, threatMatrix.GetLength(1) / 2]);
-            // This marks the cell diagonally past the centre, not the centre cell itself.
-            threatMatrix[threatMatrix.GetLength(0) / 2 + 1, threatMatrix.GetLength(1) / 2 + 1].IsAdded = true;
+            // Marks the centre cell, from which each quadrant's scan spreads.
+            threatMatrix[threatMatrix.GetLength(0) / 2, threatMatrix.GetLength(1) / 2].IsAdded = true;
 
             Trace.WriteLine("First quadrant");
             // Each call covers one diagonal quadrant. The three direction indices are the links
             // checked for the vertical, diagonal and horizontal steps in that quadrant.
-            AddThreatsToQuadrant(towerPosition, 1, 1, 2, 1, 0);
+            AddThreatsToQuadrant(towerPosition, 1, 1, 0, 7, 6);
 
             Trace.WriteLine("Second quadrant");
-            AddThreatsToQuadrant(towerPosition, -1, 1, 2, 3, 4);
+            AddThreatsToQuadrant(towerPosition, -1, 1, 0, 1, 2);
 
             Trace.WriteLine("third quadrant");
-            AddThreatsToQuadrant(towerPosition, -1, -1, 6, 5, 4);
+            AddThreatsToQuadrant(towerPosition, -1, -1, 4, 3, 2);
 
             Trace.WriteLine("Fourth quadrant");
-            AddThreatsToQuadrant(towerPosition, 1, -1, 6, 7, 0);
+            AddThreatsToQuadrant(towerPosition, 1, -1, 4, 5, 6);
 
             SeeThreatLevels();
         }
@@ -469,7 +470,7 @@ namespace AotPC.Logic
             {
                 for (int mapHeightIndex = 0; mapHeightIndex < mapHeight; mapHeightIndex++)
                 {
-                    threatMap[mapWidthIndex, mapHeightIndex] = (logicMap[mapWidthIndex, mapHeightIndex].getThreatValue()); 
+                    threatMap[mapHeightIndex, mapWidthIndex] = (logicMap[mapHeightIndex, mapWidthIndex].getThreatValue()); 
                 }
             }
         }

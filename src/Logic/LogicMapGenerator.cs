@@ -254,9 +254,9 @@ namespace AotPC.Logic
                 {
 
                     count = countAccessible(logicalMap[i, j]);
-                    // A tile is buildable only if GetAltitude(i, j) is at least 1 and at least
-                    // four of its eight links are accessible.
-                    logicalMap[i, j].Buildable = WorldMap.GetAltitude(i, j) >= 1 && count >= 4;
+                    // A tile is buildable only if the terrain at its centre is at least 1 high and
+                    // at least four of its eight links are accessible.
+                    logicalMap[i, j].Buildable = WorldMap.GetAltitude(logicalMap[i, j].PositionOfCenter) >= 1 && count >= 4;
 
 
                 }

@@ -172,22 +172,23 @@ namespace AotPC.Logic
         }
 
         /// <summary>
-        /// The directions expect a unit vector. East and West are checked first against sin(pi/8) ≈
-        /// 0.383, and North and South need |Y| ≥ cos(pi/8) ≈ 0.924. For example, (0.5, 0.8) returns
-        /// 2, and (0.2, 0.95) returns 4.
+        /// The directions expect a unit vector. East and West need |X| ≥ cos(pi/8) ≈ 0.924, North
+        /// and South need |Y| ≥ cos(pi/8), and the rest are the diagonals. For example, (0.6, 0.8)
+        /// returns 5, and (0.2, 0.98) returns 4. The index is the neighbour slot in that direction
+        /// (east is world +X, north world +Y).
         /// </summary>
         private int countMainDirection(Vector2 currentDirection)
         {
-            double cos22 = Math.Sin(Math.PI / 8);
+            double cos22 = Math.Cos(Math.PI / 8);
             double sin22 = Math.Cos(Math.PI / 8);
 
             if (currentDirection.X >= cos22)
             {//if East(Right)
-                return 2;
+                return 6;
             }
             else if (currentDirection.X <= -cos22)
             {//West(Left)
-                return 6;
+                return 2;
             }
             else if (currentDirection.Y >= sin22)
             {//North(Up)
@@ -199,7 +200,7 @@ namespace AotPC.Logic
             }
             else if (currentDirection.X > 0 && currentDirection.Y > 0)
             {//NE
-                return 1;
+                return 5;
             }
             else if (currentDirection.X < 0 && currentDirection.Y > 0)
             {//NW
@@ -207,7 +208,7 @@ namespace AotPC.Logic
             }
             else if (currentDirection.X < 0 && currentDirection.Y < 0)
             {//SW
-                return 5;
+                return 1;
             }
             else
             {//SE

@@ -263,10 +263,10 @@ namespace AotPC.SoundManagement
             //Gets the volume
             float volume = MathHelper.Clamp((float)Math.Pow(1 - distance / maxDistance, 3), 0, 1);
 
-            //Gets the direction-vector
-            Vector2 direction = Vector2.Transform(soundPosition, InputProfileManager.CurrentProfile.Camera.ViewMatrix);
+            //Gets the direction-vector; the ground plane's y is world z
+            Vector3 direction = Vector3.Transform(new Vector3(soundPosition.X, 0, soundPosition.Y), InputProfileManager.CurrentProfile.Camera.ViewMatrix);
 
-            float pan = MathHelper.Clamp(Vector2.Normalize(direction).X, -1, 1);
+            float pan = MathHelper.Clamp(Vector3.Normalize(direction).X, -1, 1);
 
             //Sets the sound settings
             soundInstance = sound.CreateInstance();

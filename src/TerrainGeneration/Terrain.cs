@@ -16,6 +16,7 @@ namespace AotPC.TerrainGeneration
 
         float[,] heights;
         Texture2D ground1, ground2;
+        RasterizerState wireframe = new RasterizerState() { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
 
         /// <summary>
         /// Create a new heightmap
@@ -48,8 +49,8 @@ namespace AotPC.TerrainGeneration
         /// </summary>
         public Vector3 getNormal(int x, int y)
         {
-            // Indexes as x * MapSize + y.
-            return vertices[x * GameConstants.MapSize + y].Normal;
+            // Indexes as x + y * MapSize, the layout of SetupVertices.
+            return vertices[x + y * GameConstants.MapSize].Normal;
         }
 
         /// <summary>
@@ -129,7 +130,7 @@ namespace AotPC.TerrainGeneration
                     // Grid y runs along negative z, matching the world translation in Draw and the
                     // conversion in GetAltitude.
                     vertices[x + y * GameConstants.MapSize].Position = new Vector3(x, heights[x, y], -y);
-                    vertices[x + y * GameConstants.MapSize].TextureCoordinate = new Vector2((float)(x / GameConstants.MapSize), (float)(-y / GameConstants.MapSize));
+                    vertices[x + y * GameConstants.MapSize].TextureCoordinate = new Vector2((float)x / GameConstants.MapSize, (float)-y / GameConstants.MapSize);
                 }
             }
         }
@@ -217,7 +218,6 @@ namespace AotPC.TerrainGeneration
         {
             if(GameConstants.WireFrameOn)
             {
-                RasterizerState wireframe = new RasterizerState() { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
                 gd.RasterizerState = wireframe;
             }
 
