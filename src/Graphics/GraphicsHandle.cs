@@ -135,9 +135,9 @@ namespace AotPC.Graphics
                 {
                     // The next node is taken before removal, because a removed node no longer
                     // links to the list.
-                    LinkedListNode<IDrawableG> b = node.Next;
+                    LinkedListNode<IDrawableG> next = node.Next;
                     entities.Remove(node);
-                    node = b;
+                    node = next;
                 }
             }
         }

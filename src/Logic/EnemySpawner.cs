@@ -140,11 +140,11 @@ namespace AotPC.Logic
         {
             for (int i = 0; i < numberOfEnemies; i++)
             {
-                Vector2 vect2 = getSpawnPosition();
-                Enemy hammerGuy = new HammerGuy(vect2);
+                Vector2 spawnPosition = getSpawnPosition();
+                Enemy hammerGuy = new HammerGuy(spawnPosition);
                 enemyAi.addEnemyToControl(hammerGuy.getLogic());
                 entityGraphics.AddEntity(hammerGuy);
-                SoundManager.Play3DSoundEffect(GameplayScene.sfxLibrary.GetSounds("HammerGuy")[0], vect2, GameConstants.MapSize);
+                SoundManager.Play3DSoundEffect(GameplayScene.sfxLibrary.GetSounds("HammerGuy")[0], spawnPosition, GameConstants.MapSize);
             }
         }
 
@@ -305,11 +305,11 @@ namespace AotPC.Logic
             }
         }
 
-        private Vector2 addNoise(Vector2 toBeReturned)
+        private Vector2 addNoise(Vector2 position)
         {
-            toBeReturned.X = putNoise(toBeReturned.X);
-            toBeReturned.Y = putNoise(toBeReturned.Y);
-            return toBeReturned;
+            position.X = putNoise(position.X);
+            position.Y = putNoise(position.Y);
+            return position;
         }
 
         private float putNoise(float p)
@@ -335,9 +335,9 @@ namespace AotPC.Logic
         /// <summary>
         /// A tile counts as crowded from 5 enemies up.
         /// </summary>
-        private bool tileNotTooFullOfEnemies(Vector2 toBeReturned)
+        private bool tileNotTooFullOfEnemies(Vector2 position)
         {
-            Point pArray = CoordinatesConverter.WorldToMatrix(toBeReturned);
+            Point pArray = CoordinatesConverter.WorldToMatrix(position);
             return logicMap[pArray.X, pArray.Y].Enemies.Count < 5;
         }
 

@@ -134,11 +134,11 @@ namespace AotPC.Logic
 
         public void SpawnGuyAtCameraPosition()
         {
-            Vector3 selPos = InputProfileManager.CurrentProfile.Camera.Position;
-            Vector2 position = new Vector2(selPos.X, selPos.Z);
-            Enemy test = new HammerGuy(position);
-            enemyAi.addEnemyToControl(test.getLogic());
-            entityGraphics.AddEntity(test);
+            Vector3 cameraPosition = InputProfileManager.CurrentProfile.Camera.Position;
+            Vector2 position = new Vector2(cameraPosition.X, cameraPosition.Z);
+            Enemy hammerGuy = new HammerGuy(position);
+            enemyAi.addEnemyToControl(hammerGuy.getLogic());
+            entityGraphics.AddEntity(hammerGuy);
         }
 
         public LinkedList<ISaveLogic> GetEnemies()

@@ -180,7 +180,6 @@ namespace AotPC.Logic
         private int countMainDirection(Vector2 currentDirection)
         {
             double cos22 = Math.Cos(Math.PI / 8);
-            double sin22 = Math.Cos(Math.PI / 8);
 
             if (currentDirection.X >= cos22)
             {//if East(Right)
@@ -190,11 +189,11 @@ namespace AotPC.Logic
             {//West(Left)
                 return 2;
             }
-            else if (currentDirection.Y >= sin22)
+            else if (currentDirection.Y >= cos22)
             {//North(Up)
                 return 4;
             }
-            else if (currentDirection.Y <= -sin22)
+            else if (currentDirection.Y <= -cos22)
             {//South(Down)
                 return 0;
             }

@@ -15,20 +15,20 @@ namespace AotPC.TerrainGeneration
         short[] indices;
 
         float[,] heights;
-        Texture2D ground1, ground2;
+        Texture2D grassTexture, cliffTexture;
         RasterizerState wireframe = new RasterizerState() { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
 
         /// <summary>
         /// Create a new heightmap
         /// </summary>
-        public Terrain(Game game, GraphicsDevice gd, float[,] heights,Effect shader, Texture2D ground1, Texture2D ground2)
+        public Terrain(Game game, GraphicsDevice gd, float[,] heights,Effect shader, Texture2D grassTexture, Texture2D cliffTexture)
         {
             sky = new Skydome();
 
             this.gd = gd;
             this.heights = heights;
-            this.ground1 = ground1;
-            this.ground2 = ground2;
+            this.grassTexture = grassTexture;
+            this.cliffTexture = cliffTexture;
             this.shader = shader;
 
             SetupVertices();
@@ -230,8 +230,8 @@ namespace AotPC.TerrainGeneration
             // must be active before drawing.
             shader.Parameters["xView"].SetValue(InputManagement.InputProfileManager.CurrentProfile.Camera.ViewMatrix);
             shader.Parameters["xProjection"].SetValue(InputManagement.InputProfileManager.CurrentProfile.Camera.ProjectionMatrix);
-            shader.Parameters["xTexture"].SetValue(ground1);
-            shader.Parameters["xCliff"].SetValue(ground2);
+            shader.Parameters["xTexture"].SetValue(grassTexture);
+            shader.Parameters["xCliff"].SetValue(cliffTexture);
             shader.Parameters["xWorld"].SetValue(worldMatrix);
 
             foreach (EffectPass pass in shader.CurrentTechnique.Passes)

@@ -23,7 +23,7 @@ namespace AotPC.TerrainGeneration
             }
             GameConstants.MapSize = heightmap.Width;
             shader.Parameters["xHeightmap"].SetValue(heightmap);
-            Texture2D heightmapTexture = Content.Load<Texture2D>(GameConstants.GrassTexture2);
+            Texture2D grassTexture = Content.Load<Texture2D>(GameConstants.GrassTexture2);
             Texture2D cliffTexture = Content.Load<Texture2D>(GameConstants.CliffTexture2);
 
             Color[] terrainColorArray = new Color[GameConstants.MapSize * GameConstants.MapSize];
@@ -40,7 +40,7 @@ namespace AotPC.TerrainGeneration
                 }
             }
 
-            return new Terrain(game, gd, heights, shader, heightmapTexture, cliffTexture);
+            return new Terrain(game, gd, heights, shader, grassTexture, cliffTexture);
         }
     }
 }

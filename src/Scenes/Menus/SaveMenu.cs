@@ -21,10 +21,10 @@ namespace AotPC.Scenes.Menus
         MenuEntry backEntry;
 
 
-        public SaveMenu(GameData currentGameplayScene)
+        public SaveMenu(GameData gameData)
             : base(GameLanguage.Save)
         {
-            gameData = currentGameplayScene;
+            this.gameData = gameData;
             saveEntry = new MenuEntry(string.Empty);
             backEntry = new MenuEntry(string.Empty);
 
