@@ -37,7 +37,7 @@ namespace AotPC.Enemies
         /// <summary>
         /// Updates a certain enemy if it's in Panic mode.
         /// </summary>
-        public abstract void panickUpdate();
+        public abstract void panicUpdate();
         /// <summary>
         /// Updates the attack component for a certain enemy.
         /// </summary>

@@ -44,7 +44,7 @@ namespace AotPC.Enemies
         }
 
 
-        public override void panickUpdate()
+        public override void panicUpdate()
         {
         }
 

@@ -191,26 +191,26 @@ namespace AotPC.Logic
         /// (diagonal up, straight, diagonal down) it can reach, skipping pairs whose threat values
         /// sum to zero.
         /// </summary>
-        private void checkColumn(int collumnTocheck, int direction, int checkDiagonalUp, int checkStraight, int checkDiagonalDown)
+        private void checkColumn(int columnTocheck, int direction, int checkDiagonalUp, int checkStraight, int checkDiagonalDown)
         {
             for (int i = 0; i < GameConstants.LogicMapSize; i++)
             {
-                if (CheckAccessibilityTowardCenterColumn(i, collumnTocheck))
+                if (CheckAccessibilityTowardCenterColumn(i, columnTocheck))
                 {
-                    if (logicMap[i, collumnTocheck].AccessibleTileAtIndex(checkDiagonalUp) &&
-                        logicMap[i, collumnTocheck].getThreatValue() + logicMap[i - 1, collumnTocheck + direction].getThreatValue() != 0)
+                    if (logicMap[i, columnTocheck].AccessibleTileAtIndex(checkDiagonalUp) &&
+                        logicMap[i, columnTocheck].getThreatValue() + logicMap[i - 1, columnTocheck + direction].getThreatValue() != 0)
                     {
-                        addSpawnPosition(logicMap[i - 1, collumnTocheck + direction].PositionOfCenter);
+                        addSpawnPosition(logicMap[i - 1, columnTocheck + direction].PositionOfCenter);
                     }
-                    if (logicMap[i, collumnTocheck].AccessibleTileAtIndex(checkStraight) &&
-                        logicMap[i, collumnTocheck].getThreatValue() + logicMap[i, collumnTocheck + direction].getThreatValue() != 0)
+                    if (logicMap[i, columnTocheck].AccessibleTileAtIndex(checkStraight) &&
+                        logicMap[i, columnTocheck].getThreatValue() + logicMap[i, columnTocheck + direction].getThreatValue() != 0)
                     {
-                        addSpawnPosition(logicMap[i, collumnTocheck + direction].PositionOfCenter);
+                        addSpawnPosition(logicMap[i, columnTocheck + direction].PositionOfCenter);
                     }
-                    if (logicMap[i, collumnTocheck].AccessibleTileAtIndex(checkDiagonalDown) &&
-                        logicMap[i, collumnTocheck].getThreatValue() + logicMap[i + 1, collumnTocheck + direction].getThreatValue() != 0)
+                    if (logicMap[i, columnTocheck].AccessibleTileAtIndex(checkDiagonalDown) &&
+                        logicMap[i, columnTocheck].getThreatValue() + logicMap[i + 1, columnTocheck + direction].getThreatValue() != 0)
                     {
-                        addSpawnPosition(logicMap[i + 1, collumnTocheck + direction].PositionOfCenter);
+                        addSpawnPosition(logicMap[i + 1, columnTocheck + direction].PositionOfCenter);
                     }
                 }
             }
@@ -262,22 +262,22 @@ namespace AotPC.Logic
         /// the center of the given matrix column
         /// </summary>
         /// <param name="x"> the index of the matriz to be checked</param>
-        /// <param name="collumn"> the collumn position</param>
-        private bool CheckAccessibilityTowardCenterColumn(int x, int collumn)
+        /// <param name="column"> the column position</param>
+        private bool CheckAccessibilityTowardCenterColumn(int x, int column)
         {
             // Column 1 is the left edge, whose inward neighbours are indexes 1, 0 and 7; any other
             // column is treated as the right edge.
-            if (collumn == 1)
+            if (column == 1)
             {
-                return logicMap[x, collumn].AccessibleTileAtIndex(1) ||
-                        logicMap[x, collumn].AccessibleTileAtIndex(0) ||
-                        logicMap[x, collumn].AccessibleTileAtIndex(7);
+                return logicMap[x, column].AccessibleTileAtIndex(1) ||
+                        logicMap[x, column].AccessibleTileAtIndex(0) ||
+                        logicMap[x, column].AccessibleTileAtIndex(7);
             }
             else
             {
-                return logicMap[x, collumn].AccessibleTileAtIndex(3) ||
-                        logicMap[x, collumn].AccessibleTileAtIndex(4) ||
-                        logicMap[x, collumn].AccessibleTileAtIndex(5);
+                return logicMap[x, column].AccessibleTileAtIndex(3) ||
+                        logicMap[x, column].AccessibleTileAtIndex(4) ||
+                        logicMap[x, column].AccessibleTileAtIndex(5);
             }
         }
 

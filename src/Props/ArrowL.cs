@@ -51,7 +51,7 @@ namespace AotPC.Props
 
             // The arrow hits when it reaches the ground or comes within DamageRadius of its
             // target.
-            if ((Position3D.Y <= Map.GetAltitude(Position3D)) || (distanceFromTaget() < DamageRadius))
+            if ((Position3D.Y <= Map.GetAltitude(Position3D)) || (distanceFromTarget() < DamageRadius))
             {
                 Hit();
             }

@@ -83,7 +83,7 @@ namespace AotPC.Props
         /// This function calculates the distance between the target and the projectile position.
         /// </summary>
         /// <returns>The distance float</returns>
-        protected float distanceFromTaget()
+        protected float distanceFromTarget()
         {
             if (target != null)
             {
@@ -105,7 +105,7 @@ namespace AotPC.Props
             // The projectile stops existing whether or not damage lands. The target is cleared
             // afterwards, so a second Hit call deals nothing.
             existence = false;
-            if (distanceFromTaget() < DamageRadius && target != null)
+            if (distanceFromTarget() < DamageRadius && target != null)
             {
                 target.takeDamage(Damage);
             }

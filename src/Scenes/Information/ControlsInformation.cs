@@ -45,7 +45,7 @@ namespace AotPC.Scenes.Information
 
             // Create our menu entries.
             nextEntry = new MenuEntry("");
-            nextEntry.SelectedFirst += NextSlected;
+            nextEntry.SelectedFirst += NextSelected;
 
             previousEntry = new MenuEntry("");
             previousEntry.SelectedFirst += PreviousSelected;
@@ -325,10 +325,10 @@ namespace AotPC.Scenes.Information
             // same length.
             for (int i = 0; i < activeControlsEntries.Count; i++)
             {
-                TextEntry isntruction = activeControlsEntries[i];
+                TextEntry instruction = activeControlsEntries[i];
                 TextEntry info = activeInfoEntries[i];
 
-                isntruction.Draw(this, false, gameTime);
+                instruction.Draw(this, false, gameTime);
                 info.Draw(this, false, gameTime);
             }
 
@@ -357,7 +357,7 @@ namespace AotPC.Scenes.Information
             }
         }
 
-        private void NextSlected(object sender, System.EventArgs e)
+        private void NextSelected(object sender, System.EventArgs e)
         {
 
 
