@@ -117,7 +117,7 @@ namespace AotPC.Enemies
         public float getHealthPercentage()
         {
             // Percentage from 0 to 100. For example, 30 of 120 health gives 25.
-            return (float)health / (float)maxHealth * 100;
+            return (float)health / maxHealth * 100;
         }
 
         /// <summary>

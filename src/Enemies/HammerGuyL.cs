@@ -25,7 +25,7 @@ namespace AotPC.Enemies
             maxDamage = GameConstants.baseDamageInfantry[GameConstants.Difficulty];
         }
 
-        private static new float reloadTime = 300;
+        private static float reloadTime = 300;
 
         public override void normalizeSpeed()
         {

@@ -86,9 +86,9 @@ namespace AotPC.Logic
         {
             // ElapsedGameTime.Milliseconds is only the millisecond part (0-999) of the frame time,
             // so a frame of one second or longer adds less than its full length.
-            lastIncreaseOfMaxEnemies += (float)time.ElapsedGameTime.Milliseconds / 1000f;
-            lastSpawnTime += (float)time.ElapsedGameTime.Milliseconds / 1000f;
-            lastDecreaseOfSpawnTime += (float)time.ElapsedGameTime.Milliseconds / 1000f;
+            lastIncreaseOfMaxEnemies += time.ElapsedGameTime.Milliseconds / 1000f;
+            lastSpawnTime += time.ElapsedGameTime.Milliseconds / 1000f;
+            lastDecreaseOfSpawnTime += time.ElapsedGameTime.Milliseconds / 1000f;
 
             // Holds only while the score sits exactly on a multiple of 15, e.g. 30 points gives
             // (30 / 15) * 10 = 20 enemies for the next spawn; the size is reset to 1 after that

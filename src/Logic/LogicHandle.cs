@@ -72,7 +72,7 @@ namespace AotPC.Logic
         public bool AddTowerToMap(Tower tower)
         {
 
-            if (towerAi.AddTower((TowerL)tower.BuildingLogic))
+            if (towerAi.AddTower(tower.BuildingLogic))
             {
                 entityGraphics.AddEntity(tower);
                 towersOnMap.AddLast(tower);

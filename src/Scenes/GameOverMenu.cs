@@ -58,7 +58,7 @@ namespace AotPC.Scenes
             {
                 // The check comes after base.Update so the scene is already updated when the
                 // prompt scene is added on top.
-                if (global::AotPC.Scenes.Menus.HighScoreMenu.HighScore.WasHighScore(GameplayScene.Points))
+                if (HighScoreMenu.HighScore.WasHighScore(GameplayScene.Points))
                 {
                     inputTextMenu = new InputTextMenu(Settings.Languages.GameLanguage.PromptHighScore);
                     inputTextMenu.Accepted += new EventHandler<EventArgs>(WriteNameToHighScore);
@@ -71,8 +71,8 @@ namespace AotPC.Scenes
         private void WriteNameToHighScore(object sender, EventArgs e)
         {
             // Runs only when the prompt was created and accepted, so inputTextMenu is set here.
-            global::AotPC.Scenes.Menus.HighScoreMenu.HighScore.UpdateHighScore(GameplayScene.Points, inputTextMenu.InputText);
-            global::AotPC.Scenes.Menus.HighScoreMenu.SaveHighScoreData();
+            HighScoreMenu.HighScore.UpdateHighScore(GameplayScene.Points, inputTextMenu.InputText);
+            HighScoreMenu.SaveHighScoreData();
         }
 
         /// <summary>

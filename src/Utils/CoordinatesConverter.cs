@@ -16,7 +16,7 @@ namespace AotPC.Utils
             Point p = new Point((int)Math.Round(worldCoordinate.X), (int)Math.Round(worldCoordinate.Y));
             // MapSize / ScaleFactorForMapTiles is integer division, so MapSize should be a
             // multiple of the scale factor.
-            double scale = (double)(GameConstants.MapSize / GameConstants.ScaleFactorForMapTiles - 1) / (double)(GameConstants.MapSize - GameConstants.ScaleFactorForMapTiles);
+            double scale = (double)(GameConstants.MapSize / GameConstants.ScaleFactorForMapTiles - 1) / (GameConstants.MapSize - GameConstants.ScaleFactorForMapTiles);
             double logicalX = scale * (p.X + (GameConstants.MapSize - GameConstants.ScaleFactorForMapTiles) / 2);
             // World Y grows the opposite way to grid rows, hence the negation.
             double logicalY = -scale * (p.Y - (GameConstants.MapSize - GameConstants.ScaleFactorForMapTiles) / 2);

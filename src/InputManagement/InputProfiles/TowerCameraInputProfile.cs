@@ -41,7 +41,7 @@ namespace AotPC.InputManagement.InputProfiles
                 // カメラをタワーの位置に移動させる
                 Vector2 towerPosition = tower.BuildingLogic.getPosition();
                 float height = tower.TowerCameraOffset;    // 地形の高さの半分くらいの高さになるように。
-                ((TowerCamera)Camera).Position = new Vector3(towerPosition.X, map.GetAltitude(towerPosition) + height, towerPosition.Y);
+                Camera.Position = new Vector3(towerPosition.X, map.GetAltitude(towerPosition) + height, towerPosition.Y);
                 ((TowerCamera)Camera).OffsetVector = tower.TowerCameraOffsetVector;
                 Camera.UpdateCamera();
             }
