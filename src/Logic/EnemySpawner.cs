@@ -158,8 +158,7 @@ namespace AotPC.Logic
             Vector2 toBeReturned = spawnPositions[0];
             for (int i = 0; i < 6; i++)
             {
-                int aux = random.Next(spawnPositions.Count);
-                toBeReturned = spawnPositions[aux];
+                toBeReturned = spawnPositions[random.Next(spawnPositions.Count)];
 
                 if (tileNotTooFullOfEnemies(toBeReturned))
                 {

@@ -73,8 +73,7 @@ namespace AotPC.Logic
 
         private void changeTower(IAttackable changed, IAttackable toBeChangedTo)
         {
-            Vector2 last = changed.getPosition();
-            Point position = CoordinatesConverter.WorldToMatrix(last);
+            Point position = CoordinatesConverter.WorldToMatrix(changed.getPosition());
             logicMap[position.X, position.Y].Tower = toBeChangedTo;
         }
 

@@ -198,8 +198,7 @@ namespace AotPC.Scenes
                     // Hit bounds are only refreshed while the menu is active. position.Y has
                     // already moved past this entry, so the rectangle is shifted back up by 1.5
                     // entry heights.
-                    Rectangle rec = new Rectangle((int)position.X, (int)position.Y - menuEntry.GetHeight(this) * 3 / 2, menuEntry.GetWidth(this), menuEntry.GetHeight(this));
-                    menuEntry.Bounds = rec;
+                    menuEntry.Bounds = new Rectangle((int)position.X, (int)position.Y - menuEntry.GetHeight(this) * 3 / 2, menuEntry.GetWidth(this), menuEntry.GetHeight(this));
                 }
             }
         }

@@ -91,9 +91,7 @@ namespace AotPC.TerrainGeneration
             float x1y1 = (1 - x1x2Weight) * heights[(int)(x), (int)(y)] + x1x2Weight * heights[(int)(x + 1), (int)(y)];
             float x1y2 = (1 - x1x2Weight) * heights[(int)(x), (int)(y + 1)] + x1x2Weight * heights[(int)(x + 1), (int)(y + 1)];
 
-            float retVal = (1 - y1y2Weight) * x1y1 + y1y2Weight * x1y2;
-            
-            return retVal;
+            return (1 - y1y2Weight) * x1y1 + y1y2Weight * x1y2;
         }
 
         /// <summary>

@@ -60,15 +60,12 @@ namespace AotPC.Graphics.Cameras
         public override void UpdateCamera()
         {
             Matrix rotationMatrix = Matrix.CreateRotationX(Pitch) * Matrix.CreateRotationY(Yaw);
-            Vector3 lookAtOffset = Vector3.Forward;
-            Vector3 transformedReference = Vector3.Transform(lookAtOffset, rotationMatrix);
+            Vector3 transformedReference = Vector3.Transform(Vector3.Forward, rotationMatrix);
             Vector3 cameraLookAtVector = Position + transformedReference;
 
-            Vector3 cameraUpVector = Vector3.Up;
-            Vector3 transformedUpVector = Vector3.Transform(cameraUpVector, rotationMatrix);
+            Vector3 transformedUpVector = Vector3.Transform(Vector3.Up, rotationMatrix);
 
-            Vector3 offset = offsetVector;
-            Vector3 transformedOffset = Vector3.Transform(offset, rotationMatrix);
+            Vector3 transformedOffset = Vector3.Transform(offsetVector, rotationMatrix);
 
             // The eye sits at Position plus the rotated offset and looks at one unit in front of
             // Position, so the camera orbits its pivot.

@@ -61,8 +61,7 @@ namespace AotPC.Logic.AIs
                     {
                         // A tower without a target takes the closest dynamic attackable within its
                         // range, and fires in the same update if one is found.
-                        IAttackable attackableTarget = locations.getClosestDynamicAttackable(e.Value.getPosition(), e.Value.getRange());
-                        e.Value.setTarget(attackableTarget);
+                        e.Value.setTarget(locations.getClosestDynamicAttackable(e.Value.getPosition(), e.Value.getRange()));
                         if (e.Value.hasTarget())
                         {
                             e.Value.attack(time);

@@ -247,11 +247,10 @@ namespace AotPC.Scenes.Information
                 {
                     // The rectangle is shifted up by half its height to match the vertically
                     // centred origin used by MenuEntry.Draw.
-                    Rectangle area = new Rectangle((int)position.X,
+                    menuEntry.Bounds = new Rectangle((int)position.X,
                                    (int)position.Y - menuEntry.GetHeight(this) / 2,
                                    menuEntry.GetWidth(this),
                                    menuEntry.GetHeight(this));
-                    menuEntry.Bounds = area;
                 }
 
             }
@@ -312,9 +311,6 @@ namespace AotPC.Scenes.Information
             UpdateInfoLocations();
 
             base.Draw(gameTime);
-
-
-            GraphicsDevice graphics = SceneManager.GraphicsDevice;
 
 
             SpriteBatch spriteBatch = SceneManager.SpriteBatch;

@@ -85,10 +85,9 @@ namespace AotPC.Scenes.Menus
             // half the text height, since the position marks the middle of the text.
             if(IsActive)
             {
-                Rectangle newBounds = new Rectangle((int)position.X,
-                                                    (int)position.Y - backEntry.GetTextHeight(this) / 2,
-                                                    backEntry.GetWidth(this), backEntry.GetHeight(this));
-                backEntry.Bounds = newBounds;
+                backEntry.Bounds = new Rectangle((int)position.X,
+                                                 (int)position.Y - backEntry.GetTextHeight(this) / 2,
+                                                 backEntry.GetWidth(this), backEntry.GetHeight(this));
             }
             
             //set the entry's position

@@ -83,10 +83,9 @@ namespace AotPC.Scenes.Menus
             {
                 // The frame's top sits half a text height above the position, so hit testing
                 // follows the vertically centred text.
-                Rectangle backFrame = new Rectangle((int)backPosition.X,
+                backEntry.Bounds = new Rectangle((int)backPosition.X,
                     (int)backPosition.Y - backEntry.GetTextHeight(this) / 2,
                     backEntry.GetWidth(this), backEntry.GetHeight(this));
-                backEntry.Bounds = backFrame;
             }
             backEntry.Position = backPosition;
         }
