@@ -88,7 +88,7 @@ namespace AotPC.Graphics.Props
                 cloudPositions[index] = new Vector3(x, y, z);
             }
 
-            for (int index = 10; index < 15; index++)
+            for (int index = 10; index < cloudPositions.Length; index++)
             {
                 // The last five clouds form a column: they drift 0.6 per time unit outward and
                 // reach a height of 2 times scale at time 1.
@@ -141,7 +141,7 @@ namespace AotPC.Graphics.Props
             }
 
             //draw 15 billboards used for the smokecloud
-            for (int count = 0; count < 15; count++)
+            for (int count = 0; count < cloudPositions.Length; count++)
                 smokeCloud.Draw(gameTime, view, projection, position + cloudPositions[count],cloudRotations[count], smokeFade);
         }
     }
